@@ -401,7 +401,7 @@ public class GameLog : MonoBehaviour
 				{
 					int currentDefcon = log.entries[j].logSourceInstanceID;
 					int newDefcon = log.entries[j].logTargetInstanceID;
-					textDetail += "DEFCON " + ((currentDefcon > newDefcon) ? "improves to " : "degrades to ") + currentDefcon + "\n";
+					textDetail += "DEFCON " + ((newDefcon > currentDefcon) ? "improves to " : "degrades to ") + newDefcon + "\n";
 				}
 				break;
 			case GameEvent.EventType.LogVPTrack:
@@ -416,17 +416,17 @@ public class GameLog : MonoBehaviour
 					else
 					{
 						textDetail += string.Empty 
-							+ ((before > after) ? "US gains " : "USSR gains ") 
+							+ ((after > before) ? "US gains " : "USSR gains ") 
 							+ Mathf.Abs(before - after) + " VP. ";
 					}
 
-					if(before > 0)
+					if(after > 0)
 					{
-						textDetail += "Score is US " + before + ".\n";
+						textDetail += "Score is US " + after + ".\n";
 					}
-					else if(before < 0)
+					else if(after < 0)
 					{
-						textDetail += "Score is USSR " + (-before) + ".\n";
+						textDetail += "Score is USSR " + (-after) + ".\n";
 					}
 					else
 					{

@@ -157,9 +157,11 @@ public class GameLogTests
 	[InlineData("entry 0 LogCoupResult 0 25 0x84030002", "REROLL! SUCCESS: 4 [ + 3 - 2x2 = 3 ]\n")]
 	[InlineData("entry 0 LogWarResult 0 25 0x030104", "War in Iran\nVICTORY: 3 (+1)  >= 4\n")]
 	[InlineData("entry 0 LogWarResult 0 25 0x020004", "War in Iran\nDEFEAT: 2 < 4\n")]
-	[InlineData("entry 0 LogVPTrack 2 0 0", "US gains 2 VP. Score is US 2.\n")]
-	[InlineData("entry 0 LogVPTrack -3 0 0", "USSR gains 3 VP. Score is USSR 3.\n")]
+	[InlineData("entry 0 LogVPTrack -1 2 0", "US gains 3 VP. Score is US 2.\n")]
+	[InlineData("entry 0 LogVPTrack 1 -3 0", "USSR gains 4 VP. Score is USSR 3.\n")]
 	[InlineData("entry 0 LogVPTrack 0 0 0", "No VP awarded. Score is even.\n")]
+	[InlineData("entry 0 LogDefconLevel 3 2 0", "DEFCON degrades to 2\n")]
+	[InlineData("entry 0 LogDefconLevel 2 3 0", "DEFCON improves to 3\n")]
 	[InlineData("entry 0 LogInfluenceChange 22 1 0x010282", "US -2 in Syria [1][2]\n")]
 	[InlineData("parameters 1 -1 15;online 77 5400;entry 0 LogReportSides 0 0 1",
 		"Alice will play as USSR.\nBob will play as USA.\nAdditional Influence from bidding: US +2\nHandicap influence: USSR +1\n"
