@@ -334,30 +334,30 @@ public class GameLog : MonoBehaviour
 					int countryID = log.entries[j].logSourceInstanceID;
 					int packedData = log.entries[j].logData;
 
-					// Bits 24-31 hold the first roll, 16-22 and 23 its bonus and sign, 8-15 the
-					// second roll, 0-6 and 7 its bonus and sign.
-					int usRoll = (packedData >> 24) & 0x00FF;
+					// Bits 24-31 hold the USSR roll, 16-22 and 23 its bonus and sign, 8-15 the US
+					// roll, 0-6 and 7 its bonus and sign.
+					int ussrRoll = (packedData >> 24) & 0x00FF;
 					int ussrBonus = (packedData >> 16) & 0x007F;
 					int ussrBonusSign = (packedData >> 23) & 0x0001;
 					int usBonus = (packedData >> 0) & 0x007F;
-					int ussrRoll = (packedData >> 8) & 0x00FF;
+					int usRoll = (packedData >> 8) & 0x00FF;
 					int usBonusSign = (packedData >> 7) & 0x0001;
 
 					int ussrAdjust = (ussrBonusSign == 1) ? -ussrBonus : ussrBonus;
 					int usAdjust = (usBonusSign == 1) ? -usBonus : usBonus;
 	
 					textDetail += "Target: " + Country.GetCountryDisplayName(countryID) + "\n";
-					textDetail += "USSR rolls " + usRoll;
+					textDetail += "USSR rolls " + ussrRoll;
 					if(ussrBonus != 0)
 					{
-						textDetail += " (" + ((ussrBonusSign == 1) ? "-" : "+") + ussrBonus + ") = " + (usRoll + ussrAdjust);
+						textDetail += " (" + ((ussrBonusSign == 1) ? "-" : "+") + ussrBonus + ") = " + (ussrRoll + ussrAdjust);
 					}
 					textDetail += "\n";
 
-					textDetail += "US rolls " + ussrRoll;
+					textDetail += "US rolls " + usRoll;
 					if(usBonus != 0)
 					{
-						textDetail += " (" + ((usBonusSign == 1) ? "-" : "+") + usBonus + ") = " + (ussrRoll + usAdjust);
+						textDetail += " (" + ((usBonusSign == 1) ? "-" : "+") + usBonus + ") = " + (usRoll + usAdjust);
 					}
 					textDetail += "\n";
 
